@@ -1,0 +1,45 @@
+using UnityEngine;
+
+public class TimerControl : MonoBehaviour {
+	public tk2dTextMesh time;
+	/// <summary>
+	/// Static, so every instance shares one countdown.
+	/// </summary>
+	public static float Timer;
+	public static bool isStart;
+	
+	void OnEnable(){
+		GameEventManager.GameStart += GameStart;
+		GameEventManager.GameOver += GameOver;
+		GameEventManager.GameInit += GameInit;
+	}
+	
+	void Update(){
+			
+		// Game over fires on every frame while Timer stays at exactly zero.
+		if(Timer == 0f){
+			GameEventManager.TriggerGameOver();
+		}
+		
+		if(isStart){
+			Timer -= Time.deltaTime;
+			if (Timer < 0f){
+				// Clamping to exactly zero lets the equality check above detect expiry.
+				Timer = 0f;
+			}
+		}
+			
+	}
+	
+	void GameStart(){
+		isStart = true;
+	}
+	
+	void GameOver(){
+		isStart = false;
+	}
+	
+	void GameInit(){
+		
+	}
+}

@@ -38,6 +38,7 @@ public class SceneControl : MonoBehaviour
 		iTween.CameraFadeFrom (0.6f, 0.6f);
 		CurrentScene = titleScene;
 		CurrentScene.SetActive(true);
+		GameEventManager.TriggerGameInit ();
 	}
 
 	void Update ()
@@ -190,6 +191,7 @@ public class SceneControl : MonoBehaviour
 		yield return new WaitForSeconds (0.01f);
 		GameObject tempGameObj = GetScene (LevelSceneNum);
 		tempGameObj.SetActive (true);
+		GameEventManager.TriggerGameStart ();
 		yield return new WaitForSeconds (0.1f);
 		CurrentScene.SetActive (false);
 		CurrentScene = tempGameObj;

@@ -378,13 +378,9 @@ namespace UnityEngine
 			foreach (GameObject clicked in Input.GetMouseButtonDown (0) ? objects.ToArray () : new GameObject[0])
 			{
 				Box box = clicked.GetComponent<Box> ();
-				if (box != null && clicked.activeInHierarchy)
+				if (box != null && clicked.activeInHierarchy && Under (clicked.transform.position - Input.mousePosition, box.size))
 				{
-					Vector3 distance = clicked.transform.position - Input.mousePosition;
-					if (Math.Abs (distance.x) * 2f <= box.size.x && Math.Abs (distance.y) * 2f <= box.size.y)
-					{
-						Message (box, "OnMouseDown", null);
-					}
+					Message (box, "OnMouseDown", null);
 				}
 			}
 			foreach (MonoBehaviour script in Scripts ())
@@ -404,11 +400,8 @@ namespace UnityEngine
 			}
 			foreach (Routine routine in routines.ToArray ())
 			{
-				if (!routine.owner.gameObject.activeInHierarchy)
-				{
-					routines.Remove (routine);
-				}
-				else if (routine.frame < Time.frameCount && now >= routine.wake - 1e-6 && !routine.Advance ())
+				bool due = routine.frame < Time.frameCount && now >= routine.wake - 1e-6;
+				if (!routine.owner.gameObject.activeInHierarchy || due && !routine.Advance ())
 				{
 					routines.Remove (routine);
 				}
@@ -519,6 +512,11 @@ namespace UnityEngine
 			}
 			touching.RemoveWhere (pair => pair.Item1 is T);
 			touching.UnionWith (overlapping);
+		}
+
+		private static bool Under (Vector3 distance, Vector3 size)
+		{
+			return Math.Abs (distance.x) * 2f <= size.x && Math.Abs (distance.y) * 2f <= size.y;
 		}
 
 		private static void Message (Component receiver, string message, Component other)

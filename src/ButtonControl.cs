@@ -14,6 +14,12 @@ public class ButtonControl : MonoBehaviour {
 		GameEventManager.GameOver+=GameOver;
 	}
 	
+	private void OnDisable()
+	{
+		GameEventManager.GameStart-=GameStart;
+		GameEventManager.GameOver-=GameOver;
+	}
+	
 	// Use this for initialization
 	void Start () {
 	

@@ -32,6 +32,12 @@ public class Cube_1 : MonoBehaviour {
 		GameEventManager.GameOver+=GameOver;
 	}
 	
+	private void OnDisable()
+	{
+		GameEventManager.GameStart-=GameStart;
+		GameEventManager.GameOver-=GameOver;
+	}
+	
 	// Use this for initialization
 	void Start () {
 	

@@ -20,6 +20,10 @@ public class HorseControl : MonoBehaviour {
 		UpOff=new Vector3(0,0,-0.02f);
 	}
 	
+	private void OnDisable() {
+		GameEventManager.GameStart-=GameStart;
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		if(JugeMove==true)

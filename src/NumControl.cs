@@ -31,6 +31,8 @@ public class NumControl : MonoBehaviour {
 	public Juge Wrong;
 	private int Score=0;
 	private bool FirstStart=false;
+	// Set while a pair, 0 to 2, waits for its new numbers, so a second tap can't score the old ones.
+	private bool[] Changing=new bool[3];
 	
 	public AudioClip SoundRight;
 	public AudioClip SoundWrong;
@@ -39,6 +41,12 @@ public class NumControl : MonoBehaviour {
 	{
 		GameEventManager.GameStart+=GameStart;
 		GameEventManager.GameOver+=GameOver;
+	}
+	
+	private void OnDisable()
+	{
+		GameEventManager.GameStart-=GameStart;
+		GameEventManager.GameOver-=GameOver;
 	}
 	
 	private void Awake() {
@@ -89,7 +97,7 @@ public class NumControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Button_1_1()      
 	{
-		if(TimeControl.isStart)
+		if(TimeControl.isStart&&!Changing[0])
 		{
 			if(Num_1_1>Num_1_2)
 			{
@@ -97,6 +105,7 @@ public class NumControl : MonoBehaviour {
 					tk2dUIAudioManager.Instance.Play(SoundRight);
 				// Each correct pick is worth 20 points; a wrong pick costs nothing.
 				Score+=20;
+				Changing[0]=true;
 				// The marker sits 0.03 in front of the sprite so it draws over it and is parented
 				// here.
 				Right.Spawn(Sprite_1_1.transform.position+new Vector3(0,0,-0.03f)).transform.parent=transform;
@@ -121,6 +130,7 @@ public class NumControl : MonoBehaviour {
 				
 				NumText_1_1.text=string.Empty+Num_1_1;
 				NumText_1_2.text=string.Empty+Num_1_2;
+				Changing[0]=false;
 			}
 			else
 			{
@@ -136,13 +146,14 @@ public class NumControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Button_1_2()      
 	{
-		if(TimeControl.isStart)
+		if(TimeControl.isStart&&!Changing[0])
 		{
 			if(Num_1_1<Num_1_2)
 			{
 				if(SoundManage.SoundOn)
 					tk2dUIAudioManager.Instance.Play(SoundRight);
 				Score+=20;
+				Changing[0]=true;
 				Right.Spawn(Sprite_1_2.transform.position+new Vector3(0,0,-0.03f)).transform.parent=transform;
 				
 				yield return new WaitForSeconds(0.1f);
@@ -159,6 +170,7 @@ public class NumControl : MonoBehaviour {
 				
 				NumText_1_1.text=string.Empty+Num_1_1;
 				NumText_1_2.text=string.Empty+Num_1_2;
+				Changing[0]=false;
 			}
 			else
 			{
@@ -174,13 +186,14 @@ public class NumControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Button_2_1()      
 	{
-		if(TimeControl.isStart)
+		if(TimeControl.isStart&&!Changing[1])
 		{
 			if(Num_2_1>Num_2_2)
 			{
 				if(SoundManage.SoundOn)
 					tk2dUIAudioManager.Instance.Play(SoundRight);
 				Score+=20;
+				Changing[1]=true;
 				Right.Spawn(Sprite_2_1.transform.position+new Vector3(0,0,-0.03f)).transform.parent=transform;
 				
 				yield return new WaitForSeconds(0.1f);
@@ -197,6 +210,7 @@ public class NumControl : MonoBehaviour {
 				
 				NumText_2_1.text=string.Empty+Num_2_1;
 				NumText_2_2.text=string.Empty+Num_2_2;
+				Changing[1]=false;
 			}
 			else
 			{
@@ -212,13 +226,14 @@ public class NumControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Button_2_2()      
 	{
-		if(TimeControl.isStart)
+		if(TimeControl.isStart&&!Changing[1])
 		{
 			if(Num_2_1<Num_2_2)
 			{
 				if(SoundManage.SoundOn)
 					tk2dUIAudioManager.Instance.Play(SoundRight);
 				Score+=20;
+				Changing[1]=true;
 				Right.Spawn(Sprite_2_2.transform.position+new Vector3(0,0,-0.03f)).transform.parent=transform;
 				
 				yield return new WaitForSeconds(0.1f);
@@ -235,6 +250,7 @@ public class NumControl : MonoBehaviour {
 				
 				NumText_2_1.text=string.Empty+Num_2_1;
 				NumText_2_2.text=string.Empty+Num_2_2;
+				Changing[1]=false;
 			}
 			else
 			{
@@ -250,13 +266,14 @@ public class NumControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Button_3_1()      
 	{
-		if(TimeControl.isStart)
+		if(TimeControl.isStart&&!Changing[2])
 		{
 			if(Num_3_1>Num_3_2)
 			{
 				if(SoundManage.SoundOn)
 					tk2dUIAudioManager.Instance.Play(SoundRight);
 				Score+=20;
+				Changing[2]=true;
 				Right.Spawn(Sprite_3_1.transform.position+new Vector3(0,0,-0.03f)).transform.parent=transform;
 				
 				yield return new WaitForSeconds(0.1f);
@@ -273,6 +290,7 @@ public class NumControl : MonoBehaviour {
 				
 				NumText_3_1.text=string.Empty+Num_3_1;
 				NumText_3_2.text=string.Empty+Num_3_2;
+				Changing[2]=false;
 			}
 			else
 			{
@@ -288,13 +306,14 @@ public class NumControl : MonoBehaviour {
 	/// </summary>
 	IEnumerator Button_3_2()      
 	{
-		if(TimeControl.isStart)
+		if(TimeControl.isStart&&!Changing[2])
 		{
 			if(Num_3_1<Num_3_2)
 			{
 				if(SoundManage.SoundOn)
 					tk2dUIAudioManager.Instance.Play(SoundRight);
 				Score+=20;
+				Changing[2]=true;
 				Right.Spawn(Sprite_3_2.transform.position+new Vector3(0,0,-0.03f)).transform.parent=transform;
 				
 				yield return new WaitForSeconds(0.1f);
@@ -311,6 +330,7 @@ public class NumControl : MonoBehaviour {
 				
 				NumText_3_1.text=string.Empty+Num_3_1;
 				NumText_3_2.text=string.Empty+Num_3_2;
+				Changing[2]=false;
 			}
 			else
 			{
@@ -363,6 +383,10 @@ public class NumControl : MonoBehaviour {
 			t1.color=Color.Lerp(lastColor1,startColor1,smoothval);
 			t2.color=Color.Lerp(lastColor1,startColor1,smoothval);
 		}
+		s1.color=startColor0;
+		s2.color=startColor0;
+		t1.color=startColor1;
+		t2.color=startColor1;
 	}
 		
 	//防止第一次判断不生效bug
@@ -380,6 +404,7 @@ public class NumControl : MonoBehaviour {
 		{
 			StartCoroutine(FirtStartJuge());
 			Score=0;
+			Changing=new bool[3];
 			RandomNum();
 		}
 	}

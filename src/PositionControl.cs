@@ -31,6 +31,11 @@ public class PositionControl : MonoBehaviour {
 		GameEventManager.GameOver+=GameOver;
 	}
 	
+	private void OnDisable() {
+		GameEventManager.GameStart-=GameStart;
+		GameEventManager.GameOver-=GameOver;
+	}
+	
 	// Update is called once per frame
 	void Update () {
 		// A coin is made only while the round runs; a request made after time is up stays pending.

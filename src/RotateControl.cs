@@ -14,6 +14,12 @@ public class RotateControl : MonoBehaviour {
 		GameEventManager.GameOver+=GameOver;
 	}
 	
+	private void OnDisable()
+	{
+		GameEventManager.GameStart-=GameStart;
+		GameEventManager.GameOver-=GameOver;
+	}
+	
 	void Update () {
 		ScoreText.text=string.Empty+score;
 		if(AcceptInput)

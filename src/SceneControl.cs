@@ -163,6 +163,11 @@ public class SceneControl : MonoBehaviour
 		{
 			iTween.CameraFadeFrom (0.6f, 0.6f);
 			StartCoroutine (Recycle ());
+			TimeControl.isStart = false;
+			if (TimeControl.instance.SoundTimer.isPlaying)
+			{
+				TimeControl.instance.SoundTimer.Stop ();
+			}
 			yield return new WaitForSeconds (0.01f);
 			CurrentScene.SetActive (false);
 			CurrentScene = chooseScene;

@@ -14,10 +14,16 @@ public class TimerControl : MonoBehaviour {
 		GameEventManager.GameInit += GameInit;
 	}
 	
+	void OnDisable(){
+		GameEventManager.GameStart -= GameStart;
+		GameEventManager.GameOver -= GameOver;
+		GameEventManager.GameInit -= GameInit;
+	}
+	
 	void Update(){
 			
-		// Game over fires on every frame while Timer stays at exactly zero.
-		if(Timer == 0f){
+		// Game over fires once, on the frame after a running Timer reaches zero; GameOver clears isStart.
+		if(isStart && Timer == 0f){
 			GameEventManager.TriggerGameOver();
 		}
 		

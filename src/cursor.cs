@@ -8,6 +8,11 @@ public class cursor:MonoBehaviour
 		GameEventManager.GameStart+=GameStart;
 	}
 	
+	private void OnDisable()
+	{
+		GameEventManager.GameStart-=GameStart;
+	}
+	
 	private void Update()
 	{
 		if(Input.GetMouseButtonDown(0))

@@ -9,6 +9,11 @@ public class cursor_3 : MonoBehaviour {
 		GameEventManager.GameStart+=GameStart;
 	}
 	
+	private void OnDisable()
+	{
+		GameEventManager.GameStart-=GameStart;
+	}
+	
 	void Update () {
 		if(Input.GetMouseButtonDown(0))
 		{

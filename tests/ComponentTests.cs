@@ -21,7 +21,7 @@ public class ComponentTests
 		Assert.Equal (0, over);
 		Assert.InRange (TimerControl.Timer, 0.05f, 0.15f);
 		Engine.Run (0.2f);
-		Assert.True (over > 0);
+		Assert.Equal (1, over);
 		Assert.False (TimerControl.isStart);
 	}
 

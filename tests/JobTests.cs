@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -154,7 +155,8 @@ public class JobTests
 		Assert.Contains ("play SoundWrong", wrong);
 		Assert.Equal (1, Game.Count (wrong, "spawned Wrong(Clone)"));
 		Assert.Equal ("0", Game.Text (wrong, "ScoreText"));
-		List<string> right = Game.Do ("send NumControl Button_1_" + (leftLarger ? 1 : 2), "show");
+		string larger = "send NumControl Button_1_" + (leftLarger ? 1 : 2);
+		List<string> right = Game.Do (larger, larger, "show");
 		Assert.Contains ("play SoundRight", right);
 		Assert.Equal (1, Game.Count (right, "spawned Right(Clone)"));
 		Assert.Equal ("20", Game.Text (right, "ScoreText"));
@@ -227,8 +229,34 @@ public class JobTests
 		Assert.Contains ("play Title", left);
 		Assert.Equal (0, Game.Count (left, "spawned Tile_"));
 		Assert.False (TimeControl.isStart);
-		List<string> back = Game.Do ("send ImgLevel_1 LevelClick", "wait 4.5", "send SceneControl LevelToSelectButton", "wait 0.5", "show");
+		List<string> back = Game.Do ("send ImgLevel_1 LevelClick", "wait 4.5", "send SceneControl LevelToSelectButton", "wait 12", "show");
 		Assert.Contains ("screens: chooseScene", back);
+		Assert.DoesNotContain ("play SoundTimeOver", back);
+		Assert.False (TimeControl.isStart);
+	}
+
+	[Fact]
+	public void LeavingALevelTakesItsScriptsOffTheGameEvents ()
+	{
+		Game.Launch ();
+		int[] levels = { 1, 2, 3, 10, 11 };
+		foreach (int level in levels)
+		{
+			PlayerPrefs.SetInt (level + "Unlock", 1);
+		}
+		Game.Do ("send SceneControl StartButton");
+		int before = Handlers ("GameStart") + Handlers ("GameOver");
+		foreach (int level in levels)
+		{
+			Game.Do ("send ImgLevel_" + level + " LevelClick", "wait 4.5", "send SceneControl LevelToSelectButton", "wait 0.5");
+			Assert.Equal (before, Handlers ("GameStart") + Handlers ("GameOver"));
+		}
+	}
+
+	private static int Handlers (string gameEvent)
+	{
+		Delegate handlers = (Delegate)typeof (GameEventManager).GetField (gameEvent, BindingFlags.Static | BindingFlags.NonPublic).GetValue (null);
+		return handlers.GetInvocationList ().Length;
 	}
 
 	[Fact]

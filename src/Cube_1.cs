@@ -130,7 +130,7 @@ public class Cube_1 : MonoBehaviour {
 	
 	
 	//防止第一次判断不生效bug
-	IEnumerator FirtStartJuge()
+	IEnumerator FirstStartJuge()
 	{
 		// While FirstStart is true, a repeated GameStart within 0.1s is ignored, so one round
 		// never builds the grid twice.
@@ -143,7 +143,7 @@ public class Cube_1 : MonoBehaviour {
 	{
 		if(SceneControl.LevelSceneNum==1&&FirstStart==false)
 		{
-			StartCoroutine(FirtStartJuge());
+			StartCoroutine(FirstStartJuge());
 			CreateCube();
 			
 			// Score is reset after the grid is built; both happen in the same call, so no tile can

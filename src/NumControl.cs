@@ -390,7 +390,7 @@ public class NumControl : MonoBehaviour {
 	}
 		
 	//防止第一次判断不生效bug
-	IEnumerator FirtStartJuge()
+	IEnumerator FirstStartJuge()
 	{
 		FirstStart=true;
 		yield return new WaitForSeconds(0.1f);
@@ -402,7 +402,7 @@ public class NumControl : MonoBehaviour {
 		// The 0.1s guard makes a repeated GameStart within that time skip the reset and redraw.
 		if(SceneControl.LevelSceneNum==11&&FirstStart==false)
 		{
-			StartCoroutine(FirtStartJuge());
+			StartCoroutine(FirstStartJuge());
 			Score=0;
 			Changing=new bool[3];
 			RandomNum();

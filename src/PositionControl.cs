@@ -92,7 +92,7 @@ public class PositionControl : MonoBehaviour {
 	}
 		
 	//防止第一次判断不生效bug
-	IEnumerator FirtStartJuge()
+	IEnumerator FirstStartJuge()
 	{
 		FirstStart=true;
 		yield return new WaitForSeconds(0.1f);
@@ -103,7 +103,7 @@ public class PositionControl : MonoBehaviour {
 	{
 		if(SceneControl.LevelSceneNum==10&&FirstStart==false)
 		{
-			StartCoroutine(FirtStartJuge());
+			StartCoroutine(FirstStartJuge());
 			Score=0;
 			CreateCube();
 			CreateCoin();

@@ -28,9 +28,9 @@ public class cursor:MonoBehaviour
 		// The cursor only follows the pointer while held and while the round timer runs.
 		if(isMouseDown&&TimeControl.isStart)
 		{
-			Vector3 mousze=Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 mousePoint=Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			// z is fixed at 0.1 whatever depth the screen-to-world conversion returns.
-			transform.position=new Vector3(mousze.x,mousze.y,0.1f);
+			transform.position=new Vector3(mousePoint.x,mousePoint.y,0.1f);
 		}
 	}
 		

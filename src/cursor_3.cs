@@ -28,9 +28,9 @@ public class cursor_3 : MonoBehaviour {
 		// Following only starts once the timer runs, as in the scene 1 cursor.
 		if(isMouseDown&&TimeControl.isStart)
 		{
-			Vector3 mousze=Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			Vector3 mousePoint=Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			// z of -0.03 keeps this cursor in front of the lever's colliders and sprites.
-			transform.position=new Vector3(mousze.x,mousze.y,-0.03f);
+			transform.position=new Vector3(mousePoint.x,mousePoint.y,-0.03f);
 		}
 	}
 	

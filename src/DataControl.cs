@@ -153,7 +153,7 @@ public class DataControl : MonoBehaviour
 				newRecord.Spawn (GetPosition (i) + Offset);
 			}
 		}
-		ReMoveNewRecord ();
+		RemoveNewRecord ();
 	}
 
 	private void JugeLock ()
@@ -183,7 +183,7 @@ public class DataControl : MonoBehaviour
 		BestScoreLevel_11.text = string.Empty + gamedata [10].bestScore;
 	}
 
-	private void ReMoveNewRecord ()
+	private void RemoveNewRecord ()
 	{
 		for (int i = 0; i < 11; i++)
 		{

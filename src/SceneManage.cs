@@ -27,13 +27,13 @@ public class SceneManage : MonoBehaviour {
 		SceneTable.Add("Scene02",Scene02);
 		SceneTable.Add("Scene03",Scene03);
 		SceneTable.Add("Scene04",Scene04);
-		Messenger.AddListener<string>("switchScene",SwitchScene<string>);
-		Messenger.AddListener<string,float>("switchSceneDelay",SwitchScene<string,float>);
+		Messenger.AddListener<string>("switchScene",SwitchScene);
+		Messenger.AddListener<string,float>("switchSceneDelay",SwitchScene);
 	}
 	
 	void OnDisable(){
-		Messenger.RemoveListener<string>("switchScene",SwitchScene<string>);
-		Messenger.RemoveListener<string,float>("switchSceneDelay",SwitchScene<string,float>);
+		Messenger.RemoveListener<string>("switchScene",SwitchScene);
+		Messenger.RemoveListener<string,float>("switchSceneDelay",SwitchScene);
 	}
 	
 	void Start(){
@@ -45,7 +45,7 @@ public class SceneManage : MonoBehaviour {
 	}
 	
 	
-	void SwitchScene<T>(string LoadSceneName){
+	void SwitchScene(string LoadSceneName){
 		if(SceneTable.Contains(LoadSceneName)){
 			LoadScene = SceneTable[LoadSceneName] as GameObject;
 			CurrentScene.SetActive(false);
@@ -58,7 +58,7 @@ public class SceneManage : MonoBehaviour {
 		}
 	}
 	
-	void SwitchScene<T,U>(string LoadSceneName,float DelayTime){
+	void SwitchScene(string LoadSceneName,float DelayTime){
 		if(SceneTable.Contains(LoadSceneName)){
 			LoadScene = SceneTable[LoadSceneName] as GameObject;
 			CurrentSceneName = LoadSceneName;

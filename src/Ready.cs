@@ -68,7 +68,7 @@ public class Ready : MonoBehaviour
 		float beginTime = Time.time;
 		Color startColor0 = new Color (ready.color.r, ready.color.g, ready.color.b, 1);
 		Color lastColor0 = new Color (ready.color.r, ready.color.g, ready.color.b, 0);
-		for (int i=0; ; ++i) {
+		while (true) {
 			yield return 1;
 			float yTime = Time.time - beginTime;
 			if (yTime > time)  {

@@ -256,7 +256,7 @@ public class SceneControl : MonoBehaviour
 			CurrentScene.SetActive (false);
 			endScene.SetActive (false);
 			// The level number is advanced here, before the scene is looked up.
-			CurrentScene = GetScene (LevelSceneNum = LevelSceneNum + 1);
+			CurrentScene = GetScene (++LevelSceneNum);
 			yield return new WaitForSeconds (0.2f);
 			CurrentScene.SetActive (true);
 			GameEventManager.TriggerGameStart ();

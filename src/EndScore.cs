@@ -5,8 +5,8 @@ public class EndScore : MonoBehaviour
 	public tk2dTextMesh endScore, bestScore;
 		
 	/// <summary>
-	/// Reads the values saved at GameOver; bestScore is the one loaded before any new record was
-	/// written.
+	/// Reads the values saved at GameOver; the end screen opens after SaveScore, so bestScore
+	/// already counts a new record.
 	/// </summary>
 	void OnEnable ()
 	{

@@ -7,9 +7,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The jobs of the game, played through the start's scene and commands as a user plays them.
+/// The game, played through the start's scene and commands as a user plays them.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
 	[Fact]
 	public void LaunchShowsTheTitleWipesTheSavesAndPlaysTitleMusic ()
